@@ -22,7 +22,7 @@ namespace Chapter_Code.Tests
 
         /// <summary>
         /// Each near miss makes FindFirstChar read one kind of character under the last pattern
-        /// character, then skip just far enough to reach the occurrence that follows.
+        /// character and skip to the occurrence that follows; texts shorter than the word read none.
         /// </summary>
         [Theory]
         [InlineData("NAME", "NAMNAME")]
