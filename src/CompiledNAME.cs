@@ -13,9 +13,9 @@ namespace Chapter_Code
         public CompiledNAME() {
             pattern = "NAME";
             roptions = RegexOptions.Compiled;
-            // The factory links this Regex to CompiledNAMERunner4, so every match on a
+            // The factory links this Regex to CompiledNAMERunner, so every match on a
             // CompiledNAME runs that runner.
-            factory = new CompiledNAMEFactory4 ();
+            factory = new CompiledNAMEFactory ();
 
             // Only group 0 exists, and it holds the whole match.
             capsize = 1;
@@ -26,7 +26,7 @@ namespace Chapter_Code
     /// <summary>
     /// Custom-generated runner
     /// </summary>
-    internal class CompiledNAMERunner4: RegexRunner {
+    internal class CompiledNAMERunner: RegexRunner {
         /// <summary>
         /// Skip distances for the characters 'A' to 'N' found at the
         /// position of the last pattern character.
@@ -151,11 +151,11 @@ namespace Chapter_Code
     }
     /// <summary>
     /// Provides a factory for creating CompiledNAMERunner objects. 
-    /// <seealso cref='CompiledNAMERunner4' />
+    /// <seealso cref='CompiledNAMERunner' />
     /// </summary>
-    internal class CompiledNAMEFactory4: RegexRunnerFactory {
+    internal class CompiledNAMEFactory: RegexRunnerFactory {
         protected override RegexRunner CreateInstance() {
-            return new CompiledNAMERunner4 ();
+            return new CompiledNAMERunner ();
         }
     }
 }

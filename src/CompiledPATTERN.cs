@@ -12,10 +12,10 @@ namespace Chapter_Code
         /// </summary>
         public CompiledPATTERN() {
             // The factory links this Regex to its runner, so every match on a CompiledPATTERN runs
-            // CompiledPATTERNRunner3 rather than the interpreter.
+            // CompiledPATTERNRunner rather than the interpreter.
             pattern = "PATTERN";
             roptions = RegexOptions.Compiled;
-            factory = new CompiledPATTERNFactory3 ();
+            factory = new CompiledPATTERNFactory ();
 
             // There is only one group, group 0, which holds the whole match.
             capsize = 1;
@@ -28,7 +28,7 @@ namespace Chapter_Code
     /// <summary>
     /// Custom-generated runner
     /// </summary>
-    internal class CompiledPATTERNRunner3: RegexRunner {
+    internal class CompiledPATTERNRunner: RegexRunner {
         /// <summary>
         /// Skip distances for the characters 'A' to 'T' found at the
         /// position of the last pattern character.
@@ -164,11 +164,11 @@ namespace Chapter_Code
     }
     /// <summary>
     /// Provides a factory for creating CompiledPATTERNRunner objects. 
-    /// <seealso cref='CompiledPATTERNRunner3' />
+    /// <seealso cref='CompiledPATTERNRunner' />
     /// </summary>
-    internal class CompiledPATTERNFactory3: RegexRunnerFactory {
+    internal class CompiledPATTERNFactory: RegexRunnerFactory {
         protected override RegexRunner CreateInstance() {
-            return new CompiledPATTERNRunner3 ();
+            return new CompiledPATTERNRunner ();
         }
     }
 }
