@@ -46,8 +46,8 @@ namespace Chapter_Code
             int runtrackpos_local;
             int[] runstack_local;
             int runstackpos_local;
-            int tmp1, tmp3;
-            tmp3 = runtextend;
+            int start, runtextend_local;
+            runtextend_local = runtextend;
             pos = runtextpos;
             runtrack_local = runtrack;
             runtrackpos_local = runtrackpos;
@@ -60,15 +60,15 @@ namespace Chapter_Code
             runstack_local[--runstackpos_local] = pos;
             runtrack_local[--runtrackpos_local] = 1;
             // The length check guards the indexes up to pos+3.
-            if (tmp3-pos >= 4 &&
+            if (runtextend_local-pos >= 4 &&
                 runtext_local[pos] == 'N' &&
                 runtext_local[pos+1] == 'A' &&
                 runtext_local[pos+2] == 'M' &&
                 runtext_local[pos+3] == 'E') {
                 pos += 4;
-                tmp1 = runstack_local[runstackpos_local++];
-                Capture(0, tmp1, pos);
-                runtrack_local[--runtrackpos_local] = tmp1;
+                start = runstack_local[runstackpos_local++];
+                Capture(0, start, pos);
+                runtrack_local[--runtrackpos_local] = start;
                 // Code 2 tells backtracking to put the capture start back on the stack and undo
                 // the capture.
                 runtrack_local[--runtrackpos_local] = 2;
@@ -110,14 +110,14 @@ namespace Chapter_Code
         /// </summary>
         protected override bool FindFirstChar() {
             string runtext_local = runtext;
-            int tmp2 = runtextend;
+            int runtextend_local = runtextend;
             // Starts at the 'E' of a possible match, which keeps pos-3 at or after runtextpos.
             // When fewer than 4 characters remain, the method returns false.
             int pos = runtextpos + 3;
-            while (pos < tmp2) {
-                char tmp0 = runtext_local[pos];
+            while (pos < runtextend_local) {
+                char ch = runtext_local[pos];
                 int shift;
-                if (tmp0 == 'E') {
+                if (ch == 'E') {
                     if (runtext_local[pos-1] == 'M' &&
                         runtext_local[pos-2] == 'A' &&
                         runtext_local[pos-3] == 'N') {
@@ -130,12 +130,12 @@ namespace Chapter_Code
                     // Each shift lines up the rightmost matching letter: 'M' shifts 1, 'A' shifts
                     // 2, 'N' shifts 3, and any other character shifts 4. The 0 stored for 'E' is
                     // never read, because 'E' is handled above.
-                    int tmp1 = tmp0 - 'A';
-                    if (tmp1 < 0 || tmp1 > 'N'-'A') {
+                    int index = ch - 'A';
+                    if (index < 0 || index > 'N'-'A') {
                         shift = 4;
                     }
                     else {
-                        shift = ShiftTable[tmp1];
+                        shift = ShiftTable[index];
                     }
                 }
                 pos += shift;

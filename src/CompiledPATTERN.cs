@@ -48,8 +48,8 @@ namespace Chapter_Code
             int runtrackpos_local;
             int[] runstack_local;
             int runstackpos_local;
-            int tmp1, tmp3;
-            tmp3 = runtextend;
+            int start, runtextend_local;
+            runtextend_local = runtextend;
             pos = runtextpos;
             runtrack_local = runtrack;
             runtrackpos_local = runtrackpos;
@@ -64,7 +64,7 @@ namespace Chapter_Code
             runstack_local[--runstackpos_local] = pos;
             runtrack_local[--runtrackpos_local] = 1;
             // The length check comes first so that indexes up to pos+6 stay inside runtextend.
-            if (tmp3-pos >= 7 &&
+            if (runtextend_local-pos >= 7 &&
                 runtext_local[pos] == 'P' &&
                 runtext_local[pos+1] == 'A' &&
                 runtext_local[pos+2] == 'T' &&
@@ -73,9 +73,9 @@ namespace Chapter_Code
                 runtext_local[pos+5] == 'R' &&
                 runtext_local[pos+6] == 'N') {
                 pos += 7;
-                tmp1 = runstack_local[runstackpos_local++];
-                Capture(0, tmp1, pos);
-                runtrack_local[--runtrackpos_local] = tmp1;
+                start = runstack_local[runstackpos_local++];
+                Capture(0, start, pos);
+                runtrack_local[--runtrackpos_local] = start;
                 // Code 2 tells backtracking to put the capture start back on the stack and undo
                 // the capture.
                 runtrack_local[--runtrackpos_local] = 2;
@@ -117,15 +117,15 @@ namespace Chapter_Code
         /// </summary>
         protected override bool FindFirstChar() {
             string runtext_local = runtext;
-            int tmp2 = runtextend;
+            int runtextend_local = runtextend;
             // Starts at the last pattern character, 'N'. This keeps pos-6 at or after runtextpos.
             // When fewer than 7 characters remain, the loop does not run and the method returns
             // false.
             int pos = runtextpos + 6;
-            while (pos < tmp2) {
-                char tmp0 = runtext_local[pos];
+            while (pos < runtextend_local) {
+                char ch = runtext_local[pos];
                 int shift;
-                if (tmp0 == 'N') {
+                if (ch == 'N') {
                     if (runtext_local[pos-1] == 'R' &&
                         runtext_local[pos-2] == 'E' &&
                         runtext_local[pos-3] == 'T' &&
@@ -142,12 +142,12 @@ namespace Chapter_Code
                     // up. For example, 'R' is one before the end and shifts 1, 'T' at index 3
                     // shifts 3, and 'P' shifts 6. Any letter outside the pattern shifts the full
                     // 7. The 0 stored for 'N' is never read, because 'N' is handled above.
-                    int tmp1 = tmp0 - 'A';
-                    if (tmp1 < 0 || tmp1 > 'T'-'A') {
+                    int index = ch - 'A';
+                    if (index < 0 || index > 'T'-'A') {
                         shift = 7;
                     }
                     else {
-                        shift = ShiftTable[tmp1];
+                        shift = ShiftTable[index];
                     }
                 }
                 pos += shift;
