@@ -60,7 +60,7 @@ namespace Chapter_Code
             // restores the starting position.
             runtrack_local[--runtrackpos_local] = pos;
             runtrack_local[--runtrackpos_local] = 0;
-            // The stack holds the capture start until a match takes it on line 70.
+            // The stack holds the capture start until a match takes it.
             runstack_local[--runstackpos_local] = pos;
             runtrack_local[--runtrackpos_local] = 1;
             // The length check comes first so that indexes up to pos+6 stay inside runtextend.
